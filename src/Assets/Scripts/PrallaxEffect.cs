@@ -9,13 +9,13 @@ public class PrallaxEffect : MonoBehaviour
     float staringZ;
 
     private Vector2 canMoveSinceStart => (Vector2)cam.transform.position - startingPostion;
-    float parallaxFactor => transform.position.z - followTarget.transform.position.z;
+    float zDistanceFromTarger => transform.position.z - followTarget.transform.position.z;
     float clippingPlane => cam.transform.position.z + (zDistanceFromTarger > 0 ? cam.farClipPlane : cam.nearClipPlane);
-    float zDistanceFromTarger => Mathf.Abs(zDistanceFromTarger) / clippingPlane;
+    float parallaxFactor => Mathf.Abs(zDistanceFromTarger) / clippingPlane;
     private void Start()
     {
         startingPostion = transform.position;
-        staringZ = transform.localScale.z;
+        staringZ = transform.position.z;
     }
 
     private void Update()

@@ -10,7 +10,7 @@ public class Playertest : MonoBehaviour
     private bool isFacingRight = true;
     public float hozion;
     public bool isRunning = false;
-    [HideInInspector] public bool canMove;
+    [HideInInspector] public bool canMove = true;
 
     [SerializeField] private bool grounded;
     [SerializeField] private Transform checkGround;

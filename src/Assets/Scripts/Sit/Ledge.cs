@@ -13,7 +13,7 @@ public class Ledge : MonoBehaviour
     }
     void Update()
     {
-        
+        CheckLedgeWall();
     }
     private void OnDrawGizmos()
     {
@@ -22,6 +22,6 @@ public class Ledge : MonoBehaviour
     }
     private void CheckLedgeWall()
     {
-        ledgeDetected = Physics2D.OverlapCircle(transform.position,radius, Wall);
+        ledgeDetected = Physics2D.OverlapCircle(ledgeCheck.position,radius, Wall);
     }
 }
