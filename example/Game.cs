@@ -75,7 +75,7 @@ public class Game
         return component;
     }
 
-    public static FieldInfo Field(object component, string name)
+    static FieldInfo Field(object component, string name)
     {
         return component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
     }
@@ -137,6 +137,8 @@ public class Game
         }
     }
 
+    public float EnemyHP => (float)Field(enemy.GetComponent<HP_Enemy>(), "CurrentHP_Enemy").GetValue(enemy.GetComponent<HP_Enemy>());
+
     public string Status()
     {
         Animator animator = player.GetComponent<Animator>();
@@ -148,7 +150,7 @@ public class Game
             + $"{(player.transform.localScale.x > 0 ? "right" : "left")} [{bools}] trigger={animator.lastTrigger ?? "-"} running={playertest.isRunning} "
             + $"crouching={playertest.isCrouching} height={player.GetComponent<BoxCollider2D>().size.y:F2} control={playertest.enabled} "
             + $"| HP {health.currentHealth:F0} MP {mp.currentMP:F0} bars {bars[1].fillAmount:F2}/{bars[3].fillAmount:F2} "
-            + $"| enemy {P(enemy.transform.position)} HP {Field(enemy.GetComponent<HP_Enemy>(), "CurrentHP_Enemy").GetValue(enemy.GetComponent<HP_Enemy>()):F0} "
+            + $"| enemy {P(enemy.transform.position)} HP {EnemyHP:F0} "
             + $"active={enemy.GetComponent<Enemy>().enabled} | ledge={player.GetComponent<Ledge>().ledgeDetected} | background {P(background.transform.position)} "
             + $"| player2 {P(secondPlayer.transform.position)} sit={secondPlayer.GetComponent<PlayerController>().isSit}";
     }
@@ -166,12 +168,13 @@ public class Game
         while ((line = Console.ReadLine()) != null)
         {
             List<string> words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-            int frames = words.Count > 0 && int.TryParse(words[0], out int n) ? n : 1;
-            if (words.Count > 0 && int.TryParse(words[0], out _))
+            int frames = 1;
+            if (words.Count > 0 && int.TryParse(words[0], out int count))
             {
+                frames = count;
                 words.RemoveAt(0);
             }
-            string unknown = words.FirstOrDefault(w => !Enum.TryParse(w, out KeyCode key) || key.ToString() != w);
+            string unknown = words.FirstOrDefault(w => !Enum.GetNames<KeyCode>().Contains(w));
             if (unknown != null)
             {
                 Console.WriteLine($"no such key: {unknown}");

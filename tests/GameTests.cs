@@ -15,7 +15,6 @@ public class GameTests
     Animator Animator => game.player.GetComponent<Animator>();
     float MP => game.player.GetComponent<MP>().currentMP;
     float HP => game.player.GetComponent<Health>().currentHealth;
-    float EnemyHP => (float)Game.Field(game.enemy.GetComponent<HP_Enemy>(), "CurrentHP_Enemy").GetValue(game.enemy.GetComponent<HP_Enemy>());
     bool EnemyActive => game.enemy.GetComponent<Enemy>().enabled;
 
     // Lets some frames pass, then holds the keys for one frame.
@@ -96,15 +95,15 @@ public class GameTests
     {
         Press(40, J);
         Assert.Equal("Attack0", Animator.lastTrigger);
-        Assert.Equal(40f, EnemyHP);
+        Assert.Equal(40f, game.EnemyHP);
         Press(5, J);
         Assert.Equal("Attack0", Animator.lastTrigger);
-        Assert.Equal(40f, EnemyHP);
+        Assert.Equal(40f, game.EnemyHP);
         for (int i = 1; i <= 3; i++)
         {
             Press(i == 1 ? 8 : 14, J);
             Assert.Equal("Attack" + i, Animator.lastTrigger);
-            Assert.Equal(40f - 10 * i, EnemyHP);
+            Assert.Equal(40f - 10 * i, game.EnemyHP);
         }
         Press(45, J);
         Assert.Equal("Attack0", Animator.lastTrigger);
@@ -145,9 +144,9 @@ public class GameTests
         {
             Press(i == 0 ? 0 : 14, J);
         }
-        Assert.Equal(0f, EnemyHP);
+        Assert.Equal(0f, game.EnemyHP);
         Press(60, J);
-        Assert.Equal(0f, EnemyHP);
+        Assert.Equal(0f, game.EnemyHP);
         Assert.False(EnemyActive);
     }
 

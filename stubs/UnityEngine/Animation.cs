@@ -20,7 +20,7 @@ namespace UnityEngine
             triggerTime = Time.time;
             if (events.TryGetValue(name, out string method))
             {
-                gameObject.components.ToList().ForEach(c => c.Call(method));
+                gameObject.Send(method);
             }
         }
 

@@ -40,6 +40,12 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        // Calls the method by name on each of its components that has it, as Unity sends its messages.
+        internal void Send(string method, params object[] args)
+        {
+            components.ToList().ForEach(c => c.Call(method, args));
+        }
+
         public bool CompareTag(string tag)
         {
             return this.tag == tag;

@@ -31,13 +31,19 @@ namespace UnityEngine
             return new Vector2(Math.Abs(d.x) - (size.x + other.size.x) / 2, Math.Abs(d.y) - (size.y + other.size.y) / 2);
         }
 
+        internal bool Touches(BoxCollider2D other)
+        {
+            Vector2 gap = Gap(other);
+            return gap.x <= Physics2D.Touch && gap.y <= Physics2D.Touch;
+        }
+
         internal Vector2 Center => (Vector2)transform.position + offset;
     }
 
     public static class Physics2D
     {
         const float Gravity = -9.81f;
-        const float Touch = 0.0001f;
+        internal const float Touch = 0.0001f;
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, LayerMask layerMask)
         {
@@ -65,11 +71,11 @@ namespace UnityEngine
                 body.velocity.y += Gravity * body.gravityScale * Time.fixedDeltaTime;
                 Move(body, box, boxes, false);
                 Move(body, box, boxes, true);
-                List<BoxCollider2D> touching = boxes.Where(t => t.isTrigger && t.gameObject != body.gameObject && box.Gap(t).x <= Touch && box.Gap(t).y <= Touch).ToList();
+                List<BoxCollider2D> touching = boxes.Where(t => t.isTrigger && t.gameObject != body.gameObject && box.Touches(t)).ToList();
                 foreach (BoxCollider2D trigger in touching)
                 {
                     string message = body.touching.Contains(trigger) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                    body.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Call(message, trigger));
+                    body.gameObject.Send(message, trigger);
                 }
                 body.touching = touching;
             }
