@@ -88,6 +88,7 @@ public class GameTests
         Assert.Equal(2f, box.size.y);
         game.Play(100, A);
         Assert.True(Playertest.isCrouching);
+        Assert.Equal(1.32f, box.size.y, 3);
     }
 
     [Fact]
@@ -208,10 +209,10 @@ public class GameTests
         float x = Position(game.secondPlayer).x;
         game.Play(10, D);
         Assert.True(Position(game.secondPlayer).x > x);
-        Assert.Equal(-1f, game.secondPlayer.transform.localScale.x);
-        Assert.Equal(5f * 0.02f, Velocity(game.secondPlayer).x, 4);
+        Assert.Equal(1f, game.secondPlayer.transform.localScale.x);
+        Assert.Equal(5f, Velocity(game.secondPlayer).x);
         game.Play(1, D, LeftShift);
-        Assert.Equal(8f * 0.02f, Velocity(game.secondPlayer).x, 4);
+        Assert.Equal(8f, Velocity(game.secondPlayer).x);
         game.Play(1, E);
         Assert.True(game.secondPlayer.GetComponent<PlayerController>().isSit);
         Press(1, E);

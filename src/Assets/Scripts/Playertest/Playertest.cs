@@ -152,9 +152,12 @@ public class Playertest : MonoBehaviour
             grounded = true;
             hasJumped = false;
         }
-        if (other.gameObject.CompareTag("Ham"))
+        if (other.gameObject.CompareTag("Ham") && !isCrouching)
         {
             isCrouching = true;
+            Anim.SetBool("Crouch", isCrouching);
+            boxCollider.size = new Vector2(boxCollider.size.x, boxCollider.size.y * 0.66f);
+            boxCollider.offset = new Vector2(boxCollider.offset.x, originalColliderOffset.y - (originalColliderSize.y - boxCollider.size.y) / 2);
             Sit();
         }
     }
