@@ -87,7 +87,7 @@ public class Playertest : MonoBehaviour
             {
                 Move();
             }
-            runSpeed();
+            Run();
         }
         if (Input.GetKey(KeyCode.Space) && !hasJumped)
         {
@@ -116,7 +116,7 @@ public class Playertest : MonoBehaviour
         }
     }
 
-    private void runSpeed()
+    private void Run()
     {
         if (Input.GetKey(KeyCode.LeftShift) && hozion != 0 && !isCrouching && MPPlayer.currentMP > 0)
         {
