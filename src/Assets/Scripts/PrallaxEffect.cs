@@ -8,7 +8,7 @@ public class PrallaxEffect : MonoBehaviour
 
     float staringZ;
 
-    private Vector2 canMoveSinceStart => (Vector2)cam.transform.position - startingPostion;
+    private Vector2 camMoveSinceStart => (Vector2)cam.transform.position - startingPostion;
     float zDistanceFromTarger => transform.position.z - followTarget.transform.position.z;
     float clippingPlane => cam.transform.position.z + (zDistanceFromTarger > 0 ? cam.farClipPlane : cam.nearClipPlane);
     float parallaxFactor => Mathf.Abs(zDistanceFromTarger) / clippingPlane;
@@ -20,7 +20,7 @@ public class PrallaxEffect : MonoBehaviour
 
     private void Update()
     {
-        Vector2 newPos = startingPostion + canMoveSinceStart * parallaxFactor;
+        Vector2 newPos = startingPostion + camMoveSinceStart * parallaxFactor;
         transform.position = new Vector3(newPos.x, newPos.y, staringZ);
 
     }
