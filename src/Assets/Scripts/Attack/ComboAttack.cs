@@ -107,8 +107,8 @@ public class ComboAttack : MonoBehaviour
     }
     public void ApplySpecialAttack()
     {
-        Collider2D[] hittedEnemyOne = Physics2D.OverlapCircleAll(attackPointSpecial.transform.position, radius, layerEnemy);
-        foreach (Collider2D enemy in hittedEnemyOne)
+        Collider2D[] hittedEnemies = Physics2D.OverlapCircleAll(attackPointSpecial.transform.position, radius, layerEnemy);
+        foreach (Collider2D enemy in hittedEnemies)
         {
             Vector2 knockbackDirection = (enemy.transform.position - transform.position);
             enemy.GetComponent<KnockBlack>().Knockback(knockbackDirection, knockbackForceSpecial);
@@ -116,8 +116,8 @@ public class ComboAttack : MonoBehaviour
     }
     public void ApplyPunch()
     {
-        Collider2D[] hittedEnemyOne = Physics2D.OverlapCircleAll(attackPointSpecial.transform.position, radius, layerEnemy);
-        foreach (Collider2D enemy in hittedEnemyOne)
+        Collider2D[] hittedEnemies = Physics2D.OverlapCircleAll(attackPointSpecial.transform.position, radius, layerEnemy);
+        foreach (Collider2D enemy in hittedEnemies)
         {
             Vector2 knockbackDirection = (enemy.transform.position - transform.position);
             enemy.GetComponent<KnockBlack>().Knockback(knockbackDirection, knockbackForcePunch);
@@ -137,8 +137,8 @@ public class ComboAttack : MonoBehaviour
 
     public void Attack()
     {
-        Collider2D[] HittedEnemy = Physics2D.OverlapCircleAll(attackPoint.transform.position, radius, layerEnemy);
-        foreach (Collider2D enemy in HittedEnemy)
+        Collider2D[] hittedEnemies = Physics2D.OverlapCircleAll(attackPoint.transform.position, radius, layerEnemy);
+        foreach (Collider2D enemy in hittedEnemies)
         {
             enemy.GetComponent<HP_Enemy>().EnemyTakeDamge(_dameEnemy);
         }
