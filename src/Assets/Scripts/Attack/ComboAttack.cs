@@ -101,7 +101,7 @@ public class ComboAttack : MonoBehaviour
             isSpecialAttacking = true;
             ani.SetTrigger("S_punch");
             specialAttackTimer = specialAttackCooldown;
-            yield return new WaitForSeconds(2f);
+            yield return new WaitForSeconds(specialAttackCooldown);
             isSpecialAttacking = false;
         }
     }
